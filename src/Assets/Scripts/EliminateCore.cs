@@ -514,14 +514,24 @@ public class EliminateCore
 
     private void destoryGroupList(List<ItemDestoryGroup> groupList, Action destoryCallback)
     {
+        //本轮最后一个元素销毁后才回调一次，同时在两条线上的元素只算一次
+        var leftItems = new HashSet<TouchItemBind>();
         for (int i = 0; i < groupList.Count; i++)
         {
             for (int j = 0; j < groupList[i].list.Count; j++)
             {
                 var keyInfo = groupList[i].list[j].keyInfo;
+                var item = groupList[i].list[j];
+                leftItems.Add(item);
                 _destoryDic[groupList[i].list[j].id] = groupList[i].list[j].groupID; //缓存消除的元素
                 //销毁复杂动画
-                groupList[i].list[j].DisposewithAmin(destoryCallback);
+                groupList[i].list[j].DisposewithAmin(() =>
+                {
+                    if (leftItems.Remove(item) && leftItems.Count == 0)
+                    {
+                        destoryCallback();
+                    }
+                });
                 for (int cid = 0; cid < _objList.Count; cid++)
                 {
                     if (_objList[cid].keyInfo.Equals(keyInfo))
