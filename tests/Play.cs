@@ -17,7 +17,7 @@ internal static class Play
     {
         Host.Reset();
         typeof(EventMgr).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        UnityEngine.Random.InitState(7);
+        UnityEngine.Random.InitState(3);
         Scenes.Register();
         SceneManager.LoadScene(scene);
         Host.RunFrame(Frame);

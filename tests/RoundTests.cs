@@ -1,26 +1,76 @@
+using System.Collections.Generic;
+using System.Reflection;
+using Assets.Scripts.Infos;
+using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// A swipe that makes lines: the round of clearing, falling and refilling, and what it counts.
+/// Swipes that make lines: the round of clearing, falling and refilling, what it counts, and the game's end.
 /// </summary>
 public class RoundTests
 {
-    private static string Text(string name)
+    private static List<GameTargetInfo> Targets()
     {
-        return ((Text)Play.Find(name)).text;
+        FieldInfo field = typeof(EliminateCore).GetField("_winConditionList", BindingFlags.NonPublic | BindingFlags.Instance);
+        return (List<GameTargetInfo>)field.GetValue(EliminateCore.instance);
+    }
+
+    private static void SwipeLineOfThreeType3()
+    {
+        Play.SetBoard("1212133", "3434343", "1212121", "3434343", "1212121", "3434343", "1212121");
+        Play.Swipe(Play.Block(1, 4), 0f, 40f);
+        Play.Wait(2f);
+    }
+
+    [Fact]
+    public void LineClearsAndTheBlocksAboveFallAndNewOnesFillTheBoard()
+    {
+        Play.Start("main_scene");
+        Play.SetBoard("1212121", "3434343", "1212121", "3434343", "1312121", "3434343", "1212121");
+        TouchItemBind above = Play.Block(2, 1);
+        Play.Swipe(Play.Block(4, 1), 0f, 40f);
+        TouchItemBind[] line = { Play.Block(3, 0), Play.Block(3, 1), Play.Block(3, 2) };
+
+        Play.Wait(0.3f);
+        Assert.Equal(0.7f * 0.7f, line[1].img_background.color.g, 3);
+        Assert.True(line[1].img_background.color.a < 1f && line[1].rect.localScale.x < 1f);
+        Assert.Contains(Host.Graphics(), graphic => graphic.transform.parent.parent.name == "starTemplete(Clone)");
+
+        Play.Wait(2f);
+        Assert.All(line, block => Assert.True(block == null));
+        Assert.Same(above, Play.Block(3, 1));
+        var cells = new HashSet<int>();
+        foreach (var block in Play.Blocks())
+        {
+            Assert.True(cells.Add(block.keyInfo.hangNum * 7 + block.keyInfo.lieNum));
+            Assert.Equal(new Vector2(-463f + block.keyInfo.lieNum * 154f, 463f - block.keyInfo.hangNum * 154f), block.rect.anchoredPosition);
+        }
+
+        Assert.Equal(49, cells.Count);
+        Assert.False(Main.mainInstance.rect_top_mask.activeSelf);
     }
 
     [Fact]
     public void LineOfThreeType3CountsThreeAndOneStep()
     {
         Play.Start("main_scene");
-        Play.SetBoard("1212133", "3434343", "1212121", "3434343", "1212121", "3434343", "1212121");
+        SwipeLineOfThreeType3();
 
-        Play.Swipe(Play.Block(1, 4), 0f, 40f);
+        Assert.Equal("消除:3/100\n类型:3", Main.mainInstance.txt_process_info.text);
+        Assert.Equal("剩余步数:99", Main.mainInstance.txt_game_step_info.text);
+    }
+
+    [Fact]
+    public void LineOfFourClearsAllFour()
+    {
+        Play.Start("main_scene");
+        Play.SetBoard("1213323", "3434434", "1212121", "3434343", "1212121", "3434343", "1212121");
+
+        Play.Swipe(Play.Block(1, 5), 0f, 40f);
         Play.Wait(2f);
 
-        Assert.Equal("消除:3/100\n类型:3", Text("txt_process_info"));
-        Assert.Equal("剩余步数:99", Text("txt_game_step_info"));
+        Assert.Equal("消除:4/100\n类型:3", Main.mainInstance.txt_process_info.text);
+        Assert.Equal("剩余步数:99", Main.mainInstance.txt_game_step_info.text);
     }
 
     [Fact]
@@ -32,7 +82,34 @@ public class RoundTests
         Play.Swipe(Play.Block(3, 6), 0f, 40f);
         Play.Wait(2f);
 
-        Assert.Equal("消除:5/100\n类型:3", Text("txt_process_info"));
-        Assert.Equal("剩余步数:99", Text("txt_game_step_info"));
+        Assert.Equal("消除:5/100\n类型:3", Main.mainInstance.txt_process_info.text);
+        Assert.Equal("剩余步数:99", Main.mainInstance.txt_game_step_info.text);
+    }
+
+    [Fact]
+    public void TimeOutLosesTheGame()
+    {
+        Play.Start("main_scene");
+        Play.Wait(119.5f);
+        Assert.Null(Play.Find("rect_game_over"));
+
+        Play.Wait(1f);
+        Assert.NotNull(Play.Find("rect_game_over"));
+        Assert.Equal("游戏失败！", Main.mainInstance.txt_game_over.text);
+    }
+
+    [Fact]
+    public void RoundReachingTheTargetWinsAndOneUsingTheLastStepLoses()
+    {
+        Play.Start("main_scene");
+        Targets()[0].Process = 97;
+        SwipeLineOfThreeType3();
+        Assert.Equal("游戏获胜！", Main.mainInstance.txt_game_over.text);
+
+        Play.Start("main_scene");
+        Targets()[2].Process = 1;
+        SwipeLineOfThreeType3();
+        Assert.Equal("游戏失败！", Main.mainInstance.txt_game_over.text);
+        Assert.NotNull(Play.Find("rect_game_over"));
     }
 }

@@ -3,6 +3,16 @@ using UnityEngine.UI;
 public class StartSceneTests
 {
     [Fact]
+    public void Btn1ShowsHowOftenItWasClicked()
+    {
+        Play.Start("start_scene");
+        Play.Click("btn1");
+        Play.Click("btn1");
+
+        Assert.Equal("点击调试：2", ((Text)Play.Find("txt_tip")).text);
+    }
+
+    [Fact]
     public void Btn2LoadsMainSceneWithItsBoard()
     {
         Play.Start("start_scene");
