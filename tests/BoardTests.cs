@@ -8,11 +8,14 @@ using UnityEngine.UI;
 /// </summary>
 public class BoardTests
 {
-    private static readonly string[] NoLines = { "1212121", "3434343", "1212121", "3434343", "1212121", "3434343", "1212121" };
-
-    private static Vector2 Cell(int hang, int lie)
+    /// <summary>
+    /// The targets as they stand half a second into a game.
+    /// </summary>
+    private static void AssertTargetsFromTheStart()
     {
-        return new Vector2(-463f + lie * 154f, 463f - hang * 154f);
+        Assert.Equal("消除:0/100\n类型:3", Main.mainInstance.txt_process_info.text);
+        Assert.Equal("剩余步数:100", Main.mainInstance.txt_game_step_info.text);
+        Assert.Equal("剩余时间:\n119s", Main.mainInstance.txt_time_info.text);
     }
 
     [Fact]
@@ -27,7 +30,7 @@ public class BoardTests
         {
             Assert.Equal(0, groups[block.keyInfo.hangNum, block.keyInfo.lieNum]);
             groups[block.keyInfo.hangNum, block.keyInfo.lieNum] = block.groupID;
-            Assert.Equal(Cell(block.keyInfo.hangNum, block.keyInfo.lieNum), block.rect.anchoredPosition);
+            Assert.Equal(Play.Cell(block.keyInfo.hangNum, block.keyInfo.lieNum), block.rect.anchoredPosition);
             Assert.Equal(colours[block.groupID], block.img_background.color);
         }
 
@@ -41,29 +44,27 @@ public class BoardTests
             }
         }
 
-        Assert.Equal("消除:0/100\n类型:3", Main.mainInstance.txt_process_info.text);
-        Assert.Equal("剩余步数:100", Main.mainInstance.txt_game_step_info.text);
-        Assert.Equal("剩余时间:\n119s", Main.mainInstance.txt_time_info.text);
+        AssertTargetsFromTheStart();
     }
 
     [Fact]
     public void SwipeWithoutALineSlidesBothBlocksAndBackUnderTheMask()
     {
         Play.Start("main_scene");
-        Play.SetBoard(NoLines);
+        Play.SetBoard(Play.NoLines);
         TouchItemBind moved = Play.Block(3, 3);
         TouchItemBind other = Play.Block(3, 4);
 
         Play.Swipe(moved, 40f, 0f);
         Play.Wait(0.25f);
         Assert.True(Main.mainInstance.rect_top_mask.activeSelf);
-        Assert.InRange(moved.rect.anchoredPosition.x, Cell(3, 4).x - 5f, Cell(3, 4).x);
-        Assert.InRange(other.rect.anchoredPosition.x, Cell(3, 3).x, Cell(3, 3).x + 5f);
+        Assert.InRange(moved.rect.anchoredPosition.x, Play.Cell(3, 4).x - 5f, Play.Cell(3, 4).x);
+        Assert.InRange(other.rect.anchoredPosition.x, Play.Cell(3, 3).x, Play.Cell(3, 3).x + 5f);
 
         Play.Wait(0.5f);
         Assert.False(Main.mainInstance.rect_top_mask.activeSelf);
-        Assert.Equal(Cell(3, 3), moved.rect.anchoredPosition);
-        Assert.Equal(Cell(3, 4), other.rect.anchoredPosition);
+        Assert.Equal(Play.Cell(3, 3), moved.rect.anchoredPosition);
+        Assert.Equal(Play.Cell(3, 4), other.rect.anchoredPosition);
         Assert.Same(moved, Play.Block(3, 3));
         Assert.Equal("剩余步数:100", Main.mainInstance.txt_game_step_info.text);
     }
@@ -79,24 +80,23 @@ public class BoardTests
 
         Assert.False(Main.mainInstance.rect_top_mask.activeSelf);
         Assert.False(corner.isExchange);
-        Assert.Equal(Cell(0, 0), corner.rect.anchoredPosition);
+        Assert.Equal(Play.Cell(0, 0), corner.rect.anchoredPosition);
     }
 
     [Fact]
     public void SwipeWhileTheMaskIsUpIsIgnored()
     {
         Play.Start("main_scene");
-        Play.SetBoard("1212133", "3434343", "1212121", "3434343", "1212121", "3434343", "1212121");
         TouchItemBind corner = Play.Block(6, 0);
 
-        Play.Swipe(Play.Block(1, 4), 0f, 40f);
+        Play.SwipeLineOfThreeType3();
         Play.Wait(0.3f);
         Assert.True(Main.mainInstance.rect_top_mask.activeSelf);
         Play.Swipe(corner, 40f, 0f);
         Play.Wait(0.1f);
 
         Assert.False(corner.isExchange);
-        Assert.Equal(Cell(6, 0), corner.rect.anchoredPosition);
+        Assert.Equal(Play.Cell(6, 0), corner.rect.anchoredPosition);
     }
 
     [Fact]
@@ -112,9 +112,7 @@ public class BoardTests
         Assert.False(Main.mainInstance.rect_game_over.gameObject.activeSelf);
         Assert.True(old == null);
         Assert.Equal(49, Play.Blocks().Count);
-        Assert.Equal("消除:0/100\n类型:3", Main.mainInstance.txt_process_info.text);
-        Assert.Equal("剩余步数:100", Main.mainInstance.txt_game_step_info.text);
-        Assert.Equal("剩余时间:\n119s", Main.mainInstance.txt_time_info.text);
+        AssertTargetsFromTheStart();
     }
 
     [Fact]
@@ -162,7 +160,7 @@ public class BoardTests
     public void MaskSpinnerHasARingOfNineAroundIt()
     {
         Play.Start("main_scene");
-        Play.SetBoard(NoLines);
+        Play.SetBoard(Play.NoLines);
         Play.Swipe(Play.Block(3, 3), 40f, 0f);
 
         Transform spinner = Main.mainInstance.img_top_mask_circle.transform;

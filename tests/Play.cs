@@ -52,6 +52,14 @@ internal static class Play
         Press(at + new Vector2(x, y), false);
     }
 
+    /// <summary>
+    /// Where a block stands on the board in its row (top first) and column.
+    /// </summary>
+    public static Vector2 Cell(int hang, int lie)
+    {
+        return new Vector2(-463f + lie * 154f, 463f - hang * 154f);
+    }
+
     public static Graphic Find(string name)
     {
         return Host.Graphics().Find(graphic => graphic.name == name);
@@ -77,6 +85,17 @@ internal static class Play
     public static TouchItemBind Block(int hang, int lie)
     {
         return Blocks().Find(block => block.keyInfo.hangNum == hang && block.keyInfo.lieNum == lie);
+    }
+
+    public static readonly string[] NoLines = { "1212121", "3434343", "1212121", "3434343", "1212121", "3434343", "1212121" };
+
+    /// <summary>
+    /// Swipes a type-3 block up into the top row beside two of its group: a line of three with nothing above it.
+    /// </summary>
+    public static void SwipeLineOfThreeType3()
+    {
+        SetBoard("1212133", "3434343", "1212121", "3434343", "1212121", "3434343", "1212121");
+        Swipe(Block(1, 4), 0f, 40f);
     }
 
     /// <summary>

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using Assets.Scripts.Infos;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Swipes that make lines: the round of clearing, falling and refilling, what it counts, and the game's end.
@@ -13,13 +12,6 @@ public class RoundTests
     {
         FieldInfo field = typeof(EliminateCore).GetField("_winConditionList", BindingFlags.NonPublic | BindingFlags.Instance);
         return (List<GameTargetInfo>)field.GetValue(EliminateCore.instance);
-    }
-
-    private static void SwipeLineOfThreeType3()
-    {
-        Play.SetBoard("1212133", "3434343", "1212121", "3434343", "1212121", "3434343", "1212121");
-        Play.Swipe(Play.Block(1, 4), 0f, 40f);
-        Play.Wait(2f);
     }
 
     [Fact]
@@ -43,46 +35,26 @@ public class RoundTests
         foreach (var block in Play.Blocks())
         {
             Assert.True(cells.Add(block.keyInfo.hangNum * 7 + block.keyInfo.lieNum));
-            Assert.Equal(new Vector2(-463f + block.keyInfo.lieNum * 154f, 463f - block.keyInfo.hangNum * 154f), block.rect.anchoredPosition);
+            Assert.Equal(Play.Cell(block.keyInfo.hangNum, block.keyInfo.lieNum), block.rect.anchoredPosition);
         }
 
         Assert.Equal(49, cells.Count);
         Assert.False(Main.mainInstance.rect_top_mask.activeSelf);
     }
 
-    [Fact]
-    public void LineOfThreeType3CountsThreeAndOneStep()
+    [Theory]
+    [InlineData("1212133 3434343 1212121 3434343 1212121 3434343 1212121", 1, 4, 3)] // a line of three
+    [InlineData("1213323 3434434 1212121 3434343 1212121 3434343 1212121", 1, 5, 4)] // a line of four
+    [InlineData("1212123 3434243 1212331 3434343 1212121 3434343 1212121", 3, 6, 5)] // an L: its corner stands in both lines
+    public void RoundCountsEachDestroyedType3BlockOnceAndTakesOneStep(string board, int hang, int lie, int count)
     {
         Play.Start("main_scene");
-        SwipeLineOfThreeType3();
+        Play.SetBoard(board.Split(' '));
 
-        Assert.Equal("消除:3/100\n类型:3", Main.mainInstance.txt_process_info.text);
-        Assert.Equal("剩余步数:99", Main.mainInstance.txt_game_step_info.text);
-    }
-
-    [Fact]
-    public void LineOfFourClearsAllFour()
-    {
-        Play.Start("main_scene");
-        Play.SetBoard("1213323", "3434434", "1212121", "3434343", "1212121", "3434343", "1212121");
-
-        Play.Swipe(Play.Block(1, 5), 0f, 40f);
+        Play.Swipe(Play.Block(hang, lie), 0f, 40f);
         Play.Wait(2f);
 
-        Assert.Equal("消除:4/100\n类型:3", Main.mainInstance.txt_process_info.text);
-        Assert.Equal("剩余步数:99", Main.mainInstance.txt_game_step_info.text);
-    }
-
-    [Fact]
-    public void LShapedPairOfLinesClearsEachBlockOnceInOneRound()
-    {
-        Play.Start("main_scene");
-        Play.SetBoard("1212123", "3434243", "1212331", "3434343", "1212121", "3434343", "1212121");
-
-        Play.Swipe(Play.Block(3, 6), 0f, 40f);
-        Play.Wait(2f);
-
-        Assert.Equal("消除:5/100\n类型:3", Main.mainInstance.txt_process_info.text);
+        Assert.Equal("消除:" + count + "/100\n类型:3", Main.mainInstance.txt_process_info.text);
         Assert.Equal("剩余步数:99", Main.mainInstance.txt_game_step_info.text);
     }
 
@@ -103,12 +75,14 @@ public class RoundTests
     {
         Play.Start("main_scene");
         Targets()[0].Process = 97;
-        SwipeLineOfThreeType3();
+        Play.SwipeLineOfThreeType3();
+        Play.Wait(2f);
         Assert.Equal("游戏获胜！", Main.mainInstance.txt_game_over.text);
 
         Play.Start("main_scene");
         Targets()[2].Process = 1;
-        SwipeLineOfThreeType3();
+        Play.SwipeLineOfThreeType3();
+        Play.Wait(2f);
         Assert.Equal("游戏失败！", Main.mainInstance.txt_game_over.text);
         Assert.NotNull(Play.Find("rect_game_over"));
     }
