@@ -55,7 +55,7 @@ public static class Scenes
         main.btn_startgame = MakeButton("btn_startgame", canvas, -260f, -660f, "重新开始");
         main.btn_test = MakeButton("btn_test", canvas, 260f, -660f, string.Empty);
 
-        main.rect_game_over = MakeImage("rect_game_over", canvas, 0f, 0f, 800f, 400f, new Color(0f, 0f, 0f, 0.8f), true).rectTransform;
+        main.rect_game_over = MakeImage("rect_game_over", canvas, 0f, 0f, 800f, 400f, new Color(1f, 1f, 1f, 0.9f), true).rectTransform;
         main.txt_game_over = MakeText("txt_game_over", main.rect_game_over.gameObject, 0f, 0f, 800f, 400f, string.Empty);
         main.img_click_effect = MakeImage("img_click_effect", canvas, 0f, 0f, 80f, 80f, new Color(1f, 1f, 1f, 0.01f), false);
 
