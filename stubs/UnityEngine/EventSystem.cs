@@ -65,6 +65,11 @@ namespace UnityEngine.EventSystems
 
         internal void Process()
         {
+            if (!Input.down && !Input.up)
+            {
+                return;
+            }
+
             var eventData = new PointerEventData(this) { position = Input.mousePosition };
             var hits = new List<RaycastResult>();
             this.RaycastAll(eventData, hits);

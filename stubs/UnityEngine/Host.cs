@@ -84,6 +84,7 @@ namespace UnityEngine
             }
 
             destroyQueue.Clear();
+            behaviours.RemoveAll(behaviour => behaviour.destroyed);
         }
 
         /// <summary>
@@ -110,6 +111,7 @@ namespace UnityEngine
                 DestroyNow(root.gameObject);
             }
 
+            behaviours.Clear();
             coroutines.Clear();
             destroyQueue.Clear();
             sceneToLoad = null;
@@ -147,7 +149,6 @@ namespace UnityEngine
             gameObject.transform.SetParent(null, false);
             roots.Remove(gameObject.transform);
             MarkDestroyed(gameObject);
-            behaviours.RemoveAll(behaviour => behaviour.destroyed);
         }
 
         private static void MarkDestroyed(GameObject gameObject)
