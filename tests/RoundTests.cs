@@ -59,6 +59,20 @@ public class RoundTests
     }
 
     [Fact]
+    public void NewBlockWithAPairOfEachGroupBesideItStillFillsTheBoard()
+    {
+        Play.Start("main_scene");
+        Play.SetBoard("1213121", "3433434", "2114221", "3434343", "3431343", "2341234", "2413243");
+        UnityEngine.Random.InitState(4); // the two new blocks above row 2 of column 3 come out in group 4
+
+        Play.Swipe(Play.Block(6, 2), 40f, 0f); // a line down column 3; row 2's new block has 1 1 left, 2 2 right, 3 3 below
+        Play.Wait(10f);
+
+        Assert.All(Play.Blocks(), block => Assert.NotNull(block.keyInfo));
+        Assert.False(Main.mainInstance.rect_top_mask.activeSelf);
+    }
+
+    [Fact]
     public void TimeOutLosesTheGame()
     {
         Play.Start("main_scene");

@@ -149,6 +149,12 @@ public class EliminateCore
             groupIdList.Remove(item_h1_1_l.groupID);
         }
 
+        // 四边都有同色的一对时，四种都会连成线，任选一种，交给之后的连消
+        if (groupIdList.Count == 0)
+        {
+            groupIdList.AddRange(_totalGroupIdList);
+        }
+
         int randomIndex = UnityEngine.Random.Range(0, groupIdList.Count);
         itemBind.SetGroup(_createId, groupIdList[randomIndex], key);
         itemBind.resetPos(itemPos);
