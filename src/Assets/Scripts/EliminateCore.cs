@@ -121,32 +121,32 @@ public class EliminateCore
         itemBind.txt_test.gameObject.SetActive(Main.mainInstance.isNormalMode);
         List<int> groupIdList = new List<int>();
         groupIdList.AddRange(_totalGroupIdList);
-        TouchItemBind item_h1_l_1 = getTouchItem(key.hangNum, key.lieNum - 1);
-        TouchItemBind item_h1_l_2 = getTouchItem(key.hangNum, key.lieNum - 2);
-        if (item_h1_l_1 && item_h1_l_2 && item_h1_l_1.groupID == item_h1_l_2.groupID)
+        TouchItemBind item_left1 = getTouchItem(key.hangNum, key.lieNum - 1);
+        TouchItemBind item_left2 = getTouchItem(key.hangNum, key.lieNum - 2);
+        if (item_left1 && item_left2 && item_left1.groupID == item_left2.groupID)
         {
-            groupIdList.Remove(item_h1_l_1.groupID);
+            groupIdList.Remove(item_left1.groupID);
         }
 
-        TouchItemBind item_h_1_l1 = getTouchItem(key.hangNum - 1, key.lieNum);
-        TouchItemBind item_h_2_l1 = getTouchItem(key.hangNum - 2, key.lieNum);
-        if (item_h_1_l1 && item_h_2_l1 && item_h_1_l1.groupID == item_h_2_l1.groupID)
+        TouchItemBind item_top1 = getTouchItem(key.hangNum - 1, key.lieNum);
+        TouchItemBind item_top2 = getTouchItem(key.hangNum - 2, key.lieNum);
+        if (item_top1 && item_top2 && item_top1.groupID == item_top2.groupID)
         {
-            groupIdList.Remove(item_h_1_l1.groupID);
+            groupIdList.Remove(item_top1.groupID);
         }
 
-        TouchItemBind item_h_1_l_1 = getTouchItem(key.hangNum, key.lieNum + 1);
-        TouchItemBind item_h_1_l_2 = getTouchItem(key.hangNum, key.lieNum + 2);
-        if (item_h_1_l_1 && item_h_1_l_2 && item_h_1_l_1.groupID == item_h_1_l_2.groupID)
+        TouchItemBind item_right1 = getTouchItem(key.hangNum, key.lieNum + 1);
+        TouchItemBind item_right2 = getTouchItem(key.hangNum, key.lieNum + 2);
+        if (item_right1 && item_right2 && item_right1.groupID == item_right2.groupID)
         {
-            groupIdList.Remove(item_h_1_l_1.groupID);
+            groupIdList.Remove(item_right1.groupID);
         }
 
-        TouchItemBind item_h1_1_l = getTouchItem(key.hangNum + 1, key.lieNum);
-        TouchItemBind item_h2_1_l = getTouchItem(key.hangNum + 2, key.lieNum);
-        if (item_h1_1_l && item_h2_1_l && item_h1_1_l.groupID == item_h2_1_l.groupID)
+        TouchItemBind item_bottom1 = getTouchItem(key.hangNum + 1, key.lieNum);
+        TouchItemBind item_bottom2 = getTouchItem(key.hangNum + 2, key.lieNum);
+        if (item_bottom1 && item_bottom2 && item_bottom1.groupID == item_bottom2.groupID)
         {
-            groupIdList.Remove(item_h1_1_l.groupID);
+            groupIdList.Remove(item_bottom1.groupID);
         }
 
         // 四边都有同色的一对时，四种都会连成线，任选一种，交给之后的连消
