@@ -29,8 +29,8 @@ namespace Assets.Scripts.Infos
             for (var i = 0; i < list.Count; i++)
             {
                 var key = list[i];
-                var count = destoryIdDic[key];
-                if (count == DestoryGroupId)
+                var groupId = destoryIdDic[key];
+                if (groupId == DestoryGroupId)
                 {
                     this.Process++;
                 }
