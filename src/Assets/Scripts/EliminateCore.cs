@@ -612,7 +612,7 @@ public class EliminateCore
                                             !itemDestoryGroup.list[itemDestoryGroup.list.Count - 1].isItemContinue(item))
             )
             {
-                if (itemDestoryGroup.list.Count >= 3)
+                if (itemDestoryGroup.list.Count >= NumberConst.DESTROY_COUNT)
                 {
                     destoryGroupArray.Add(itemDestoryGroup);
                     itemDestoryGroup = new ItemDestoryGroup();
@@ -629,7 +629,7 @@ public class EliminateCore
 
         for (int i = 0; i < destoryGroupArray.Count; i++)
         {
-            if (destoryGroupArray[i].list.Count < 3)
+            if (destoryGroupArray[i].list.Count < NumberConst.DESTROY_COUNT)
             {
                 destoryGroupArray.RemoveAt(i);
             }
