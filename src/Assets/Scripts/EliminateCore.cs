@@ -294,8 +294,6 @@ public class EliminateCore
     {
         float toDelay = 0;
 
-        List<PosStateInfo> lastPosPlus = new List<PosStateInfo>();
-
         //产生一个空位与这个空位的位置，内置shadow拿到这个位置，拿到行列位置，加些id，group，还是不改curKeyInfo
         //插入_objList之后刷新一次,要附上时间
         var posHangNumList = getPosHangNumList();
@@ -309,7 +307,6 @@ public class EliminateCore
             for (int j = 0; j < poList.Count; j++)
             {
                 var curPosState = poList[j];
-                var go = getTouchItem(curPosState.hangNum, curPosState.lieNum);
                 var isSpace = getItem(curPosState.hangNum, curPosState.lieNum) == null; //如果是空位则开启等待
                 if (isSpace)
                 {
@@ -319,9 +316,9 @@ public class EliminateCore
                     var lieList = getPosLieList(curPosState.lieNum);
 
                     Vector2 maxVal = new Vector2(float.MinValue, float.MinValue);
-                    for (int k = 0; k < lieList .Count; k++)
+                    for (int k = 0; k < lieList.Count; k++)
                     {
-                        maxVal = lieList [k].pos.y > maxVal.y ? lieList [k].pos : maxVal;
+                        maxVal = lieList[k].pos.y > maxVal.y ? lieList[k].pos : maxVal;
                     }
 
                     var obj = createTouchItem(nextInfo, itemSubWidth, maxVal);
@@ -448,9 +445,6 @@ public class EliminateCore
                     }
 
                     var lastPos = item.pos;
-                    var lastKey = new IndexKeyInfo();
-                    lastKey.setHangNum(item.keyInfo.hangNum);
-                    lastKey.setLieNum(item.keyInfo.lieNum);
                     item.keyInfo.setHangNum(dic[lieIndex].hangNumList[0]);
                     PosStateInfo state = getNextStateInfo(item.keyInfo, PosDirType.Bottom, 0);
                     item.dropPos(state.pos, NumberConst.DROP_ITEM_TIME, toDelay);
@@ -560,12 +554,6 @@ public class EliminateCore
         List<ItemDestoryGroup> ary = new List<ItemDestoryGroup>();
 
         var lieList = getLieList(lieNum);
-        string ids_lie = string.Empty;
-        for (int i = 0; i < lieList.Count; i++)
-        {
-            ids_lie += lieList[i].id;
-        }
-
         var lieDestoryGroup = getDestoryList(lieList);
 
         if (lieDestoryGroup.Count > 0)
@@ -574,12 +562,6 @@ public class EliminateCore
         }
 
         var hangList = getHangList(hangNum);
-        string ids_hang = string.Empty;
-        for (int i = 0; i < hangList.Count; i++)
-        {
-            ids_hang += hangList[i].id;
-        }
-
         var hangDestoryGroup = getDestoryList(hangList);
 
         if (hangDestoryGroup.Count > 0)

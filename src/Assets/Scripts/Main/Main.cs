@@ -94,7 +94,6 @@ public class Main : MonoBehaviour
     /// <param name="paras"></param>
     private void HandleGameOver(Dictionary<string, object> paras)
     {
-        GameTargetType gameType = (GameTargetType)paras["failedType"];
         bool isWin = (bool)paras["isWin"];
         this.rect_game_over.gameObject.SetActive(true);
         this.txt_game_over.text = isWin ? "游戏获胜！" : "游戏失败！";
