@@ -15,7 +15,7 @@ public class Circle : MonoBehaviour
 
     public void Awake()
     {
-        circleModel.gameObject.SetActive(false);
+        circleModel.SetActive(false);
     }
 
     // Start is called before the first frame update

@@ -77,7 +77,7 @@ public class MouseEventSender : MonoBehaviour
         if (this._needCheckMove)
         {
 
-            this.second = (Vector2)Input.mousePosition;
+            this.second = Input.mousePosition;
 
             var moveType = MouseMoveType.None;
             var disX = this.second.x - this.first.x;
@@ -144,10 +144,9 @@ public class MouseEventSender : MonoBehaviour
 
         raycastResults.Clear();
         es.RaycastAll(eventData, raycastResults);//发射射线
-        int index = 0;
-        while (index < raycastResults.Count)
+        if (raycastResults.Count > 0)
         {
-            return raycastResults[index].gameObject;
+            return raycastResults[0].gameObject;
         }
         return null;//如果没有碰撞对象 则会为空
     }

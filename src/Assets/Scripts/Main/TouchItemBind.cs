@@ -100,7 +100,7 @@ public class TouchItemBind : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
         this.groupID = groupID;
         this.keyInfo = keyInfo;
         this.img_background = this.GetComponent<Image>();
-        this.txt_test.text = "id=" + id + "\ng=" + groupID + string.Empty;
+        this.txt_test.text = "id=" + id + "\ng=" + groupID;
         this.UpdateText();
         this.img_click_effect.SetActive(false);
 
@@ -270,7 +270,7 @@ public class TouchItemBind : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
         int tempLie = this.keyInfo.lieNum;
 
         var oldKey = this.keyInfo;
-        this.keyInfo.setHangNum(resObject.keyInfo.hangNum); ;
+        this.keyInfo.setHangNum(resObject.keyInfo.hangNum);
         this.keyInfo.setLieNum(resObject.keyInfo.lieNum);
 
         Logger.Log("zenvedexTODO 交换元素" + "id=" + this.id + "旧的的行=" + oldKey.hangNum + ",旧的列=" + oldKey.lieNum + ",现在的行=" + this.keyInfo.hangNum + ",列=" + this.keyInfo.lieNum);
