@@ -32,7 +32,7 @@ public class EliminateCore
         this.rect_parent = rect_parent;
         this.templeteChild0 = templeteChild0;
         this.templeteChild0.gameObject.SetActive(false);
-        EventMgr.instance.RegisterEvent("MOUSE_SLIDE", HandleOnMouseSlider);
+        EventMgr.instance.RegisterEvent(EventConst.MOUSE_SLIDE, HandleOnMouseSlider);
         StartGame();
     }
 
@@ -183,7 +183,7 @@ public class EliminateCore
 
         if (resObject != null)
         {
-            EventMgr.instance.SendEvent("SHOW_MASK");
+            EventMgr.instance.SendEvent(EventConst.SHOW_MASK);
             info.touchedObj.ExChangeOther(resObject, 0, () =>
             {
                 info.touchedObj.isExchange = false;
@@ -220,12 +220,12 @@ public class EliminateCore
                     resObject.isExchange = false;
                     info.touchedObj.canMove = false;
                     Logger.Log("反交换完毕");
-                    EventMgr.instance.SendEvent("HIDE_MASK");
+                    EventMgr.instance.SendEvent(EventConst.HIDE_MASK);
                 });
             }
             else
             {
-                EventMgr.instance.SendEvent("HIDE_MASK");
+                EventMgr.instance.SendEvent(EventConst.HIDE_MASK);
             }
         }
         else
@@ -286,7 +286,7 @@ public class EliminateCore
         Dictionary<string, object> dic = new Dictionary<string, object>();
         dic["failedType"] = failedType;
         dic["isWin"] = isWin;
-        EventMgr.instance.SendEvent("GAME_OVER", dic);
+        EventMgr.instance.SendEvent(EventConst.GAME_OVER, dic);
         _isGameOver = true;
     }
 

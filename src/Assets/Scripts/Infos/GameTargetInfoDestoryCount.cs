@@ -17,7 +17,7 @@ namespace Assets.Scripts.Infos
             sendDic.Add("winCondition", this.WinCondition);
             sendDic.Add("groupId", this.DestoryGroupId);
 
-            EventMgr.instance.SendEvent("GAME_PROCESS", sendDic);
+            EventMgr.instance.SendEvent(EventConst.GAME_PROCESS, sendDic);
         }
 
         public override void ExcuteStep(Dictionary<int, int> destoryIdDic)
@@ -43,7 +43,7 @@ namespace Assets.Scripts.Infos
                 sendDic.Add("winCondition", this.WinCondition);
                 sendDic.Add("groupId", this.DestoryGroupId);
 
-                EventMgr.instance.SendEvent("GAME_PROCESS", sendDic);
+                EventMgr.instance.SendEvent(EventConst.GAME_PROCESS, sendDic);
             }
         }
 

@@ -17,7 +17,7 @@ namespace Assets.Scripts.Infos
             var sendDic = new Dictionary<string, object>();
             sendDic.Add("leftStep", this.Process);
 
-            EventMgr.instance.SendEvent("GAME_STEP_UPDATE", sendDic);
+            EventMgr.instance.SendEvent(EventConst.GAME_STEP_UPDATE, sendDic);
         }
 
         public override void ExcuteStep(Dictionary<int, int> destoryIdDic)
@@ -28,7 +28,7 @@ namespace Assets.Scripts.Infos
             var sendDic = new Dictionary<string, object>();
             sendDic.Add("leftStep", this.Process);
 
-            EventMgr.instance.SendEvent("GAME_STEP_UPDATE", sendDic);
+            EventMgr.instance.SendEvent(EventConst.GAME_STEP_UPDATE, sendDic);
         }
 
         public override bool isFailed()

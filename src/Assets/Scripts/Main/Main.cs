@@ -56,12 +56,12 @@ public class Main : MonoBehaviour
     {
         mainInstance = this;
 
-        EventMgr.instance.RegisterEvent("GAME_OVER", HandleGameOver);
-        EventMgr.instance.RegisterEvent("GAME_PROCESS", HandleGameProcess);
-        EventMgr.instance.RegisterEvent("GAME_STEP_UPDATE", HandleGameStepUpdate);
+        EventMgr.instance.RegisterEvent(EventConst.GAME_OVER, HandleGameOver);
+        EventMgr.instance.RegisterEvent(EventConst.GAME_PROCESS, HandleGameProcess);
+        EventMgr.instance.RegisterEvent(EventConst.GAME_STEP_UPDATE, HandleGameStepUpdate);
 
-        EventMgr.instance.RegisterEvent("SHOW_MASK", HandleShowMask);
-        EventMgr.instance.RegisterEvent("HIDE_MASK", HandleHideMask);
+        EventMgr.instance.RegisterEvent(EventConst.SHOW_MASK, HandleShowMask);
+        EventMgr.instance.RegisterEvent(EventConst.HIDE_MASK, HandleHideMask);
 
         HandleHideMask();
 

@@ -37,8 +37,8 @@ public class MouseEventSender : MonoBehaviour
     {
         es = EventSystem.current;
         this.HandleResetPos();
-        EventMgr.instance.RegisterEvent("CLICK_DOWN", HandleResetPos);
-        EventMgr.instance.RegisterEvent("ClICK_UP", HandleItemClickUp);
+        EventMgr.instance.RegisterEvent(EventConst.CLICK_DOWN, HandleResetPos);
+        EventMgr.instance.RegisterEvent(EventConst.ClICK_UP, HandleItemClickUp);
 
     }
 
@@ -127,7 +127,7 @@ public class MouseEventSender : MonoBehaviour
                 if (rayres != null && rayres.GetComponent<TouchItemBind>() != null)
                 {
                     //抛出事件
-                    EventMgr.instance.SendEvent("MOUSE_SLIDE",
+                    EventMgr.instance.SendEvent(EventConst.MOUSE_SLIDE,
                         new Dictionary<string, object>() { { "mouseInfo", new MousePosInfo(moveType, this.first, this.second, rayres.GetComponent<TouchItemBind>()) } });
                 }
             }

@@ -235,7 +235,7 @@ public class TouchItemBind : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
         this._moveDir = MouseMoveType.None;
         this.moveCmd = MoveCmdType.None;
 
-        EventMgr.instance.SendEvent("CLICK_DOWN", new Dictionary<string, object>() { { "rect", this.rect.anchoredPosition } });
+        EventMgr.instance.SendEvent(EventConst.CLICK_DOWN, new Dictionary<string, object>() { { "rect", this.rect.anchoredPosition } });
     }
 
    
@@ -247,7 +247,7 @@ public class TouchItemBind : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 
         this.resetPos(this._pos);
 
-        EventMgr.instance.SendEvent("ClICK_UP", null);
+        EventMgr.instance.SendEvent(EventConst.ClICK_UP, null);
     }
 
     /// <summary>
