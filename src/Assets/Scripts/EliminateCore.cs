@@ -525,7 +525,7 @@ public class EliminateCore
                 leftItems.Add(item);
                 _destoryDic[groupList[i].list[j].id] = groupList[i].list[j].groupID; //缓存消除的元素
                 //销毁复杂动画
-                groupList[i].list[j].DisposewithAmin(() =>
+                groupList[i].list[j].DisposeWithAnim(() =>
                 {
                     if (leftItems.Remove(item) && leftItems.Count == 0)
                     {

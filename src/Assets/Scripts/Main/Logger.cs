@@ -9,17 +9,17 @@ public class Logger
     public static void Log(string str)
     {
         Debug.Log("[t=" + System.DateTime.Now.ToShortTimeString() + ",mi=" + System.DateTime.Now.Millisecond + "]=" + str);
-        logFIle("[t=" + System.DateTime.Now.ToShortTimeString() + ",mi=" + System.DateTime.Now.Millisecond + "]=" + str);
+        logFile("[t=" + System.DateTime.Now.ToShortTimeString() + ",mi=" + System.DateTime.Now.Millisecond + "]=" + str);
     }
 
     public static void LogError(string str)
     {
         Debug.LogError("[t=" + System.DateTime.Now.ToShortTimeString() + ",mi=" + System.DateTime.Now.Millisecond + "]=" + str);
-        logFIle("[t=" + System.DateTime.Now.ToShortTimeString() + ",mi=" + System.DateTime.Now.Millisecond + "]=" + str);
+        logFile("[t=" + System.DateTime.Now.ToShortTimeString() + ",mi=" + System.DateTime.Now.Millisecond + "]=" + str);
     }
 
 
-    private static void logFIle(string str)
+    private static void logFile(string str)
     {
         if (LOG_FILE == string.Empty)
         {

@@ -50,7 +50,7 @@ public class Main : MonoBehaviour
     /// </summary>
     public StarGroupItemBind starTemplete;
 
-    private float testTime;
+    private float showMaskTime;
 
     void Awake()
     {
@@ -109,9 +109,9 @@ public class Main : MonoBehaviour
     {
         int curCount = int.Parse(paras["processCount"].ToString());
         int winCondition = int.Parse(paras["winCondition"].ToString());
-        int needGroudId = int.Parse(paras["groupId"].ToString());
+        int needGroupId = int.Parse(paras["groupId"].ToString());
 
-        this.txt_process_info.text = "消除:" + curCount + "/" + winCondition + "\n类型:" + needGroudId;
+        this.txt_process_info.text = "消除:" + curCount + "/" + winCondition + "\n类型:" + needGroupId;
     }
 
     private void HandleGameStepUpdate(Dictionary<string, object> paras)
@@ -131,7 +131,7 @@ public class Main : MonoBehaviour
         var tween = this.img_top_mask_circle.rectTransform.DORotateQuaternion(new Quaternion(0f, 0f, 1, 1), 0.1f);
         tween.SetLoops(-1);
         Logger.LogError("显示遮罩!");
-        this.testTime = Time.unscaledTime;
+        this.showMaskTime = Time.unscaledTime;
     }
 
     /// <summary>
@@ -141,7 +141,7 @@ public class Main : MonoBehaviour
     private void HandleHideMask(Dictionary<string, object> paras = null)
     {
         this.rect_top_mask.SetActive(false);
-        Logger.LogError("隐藏遮罩，间隔=" + (Time.unscaledTime - testTime));
+        Logger.LogError("隐藏遮罩，间隔=" + (Time.unscaledTime - showMaskTime));
     }
 
     private void ReStartGame()

@@ -334,7 +334,7 @@ public class TouchItemBind : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
     /// <summary>
     /// 摧毁带有动画的
     /// </summary>
-    public void DisposewithAmin(Action callback)
+    public void DisposeWithAnim(Action callback)
     {
         EffectMgr.instance.playStarEffect(this.rect.anchoredPosition, this._itemColor);
 
