@@ -8,8 +8,6 @@ using System.Collections.Generic;
 public class MouseEventSender : MonoBehaviour
 {
 
-    static Vector2 VecMax = new Vector2(float.MaxValue, float.MaxValue);
-
     /// <summary>
     /// 是否需要检查移动
     /// </summary>
@@ -20,12 +18,12 @@ public class MouseEventSender : MonoBehaviour
     /// <summary>
     /// 按下之后的位置
     /// </summary>
-    private Vector2 first = VecMax;
+    private Vector2 first = NumberConst.VECTOR_MAX;
 
     /// <summary>
     /// 当前位置
     /// </summary>
-    private Vector2 second = VecMax;
+    private Vector2 second = NumberConst.VECTOR_MAX;
 
     /// <summary>
     /// 射线碰撞的对象
@@ -66,8 +64,8 @@ public class MouseEventSender : MonoBehaviour
         }
         else
         {
-            this.first = VecMax;
-            this.second = VecMax;
+            this.first = NumberConst.VECTOR_MAX;
+            this.second = NumberConst.VECTOR_MAX;
         }
     }
 
