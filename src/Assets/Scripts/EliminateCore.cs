@@ -90,13 +90,13 @@ public class EliminateCore
 
         for (int i = 0; i < ary.Count; i++)
         {
-            List<PosStateInfo> ap = _posStateDic[ary[i]];
+            List<PosStateInfo> posList = _posStateDic[ary[i]];
 
-            for (int j = 0; j < ap.Count; j++)
+            for (int j = 0; j < posList.Count; j++)
             {
-                if (ap[j].hangNum == ap[j].lieNum)
+                if (posList[j].hangNum == posList[j].lieNum)
                 {
-                    _keyList.Add(new IndexKeyInfo(ap[j].hangNum, ap[j].lieNum));
+                    _keyList.Add(new IndexKeyInfo(posList[j].hangNum, posList[j].lieNum));
                 }
             }
         }
@@ -492,7 +492,7 @@ public class EliminateCore
     // 获取指定行数的所有站位情况数组
     private List<PosStateInfo> getPosHangNumList(int hangNum)
     {
-        List<PosStateInfo> hangNumList = new List<PosStateInfo>();
+        List<PosStateInfo> posList = new List<PosStateInfo>();
 
         List<int> posKeyAry = new List<int>(_posStateDic.Keys);
         for (int i = 0; i < posKeyAry.Count; i++)
@@ -504,12 +504,12 @@ public class EliminateCore
                 var pos = sAry[j];
                 if (pos.hangNum == hangNum)
                 {
-                    hangNumList.Add(pos);
+                    posList.Add(pos);
                 }
             }
         }
 
-        return hangNumList;
+        return posList;
     }
 
     private void destoryGroupList(List<ItemDestoryGroup> groupList, Action destoryCallback)
