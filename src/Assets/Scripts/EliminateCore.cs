@@ -299,14 +299,14 @@ public class EliminateCore
         var posHangNumList = getPosHangNumList();
         for (int i = 0; i < posHangNumList.Count; i++)
         {
-            var posList = new List<TouchItemBind>();
+            var newItemList = new List<TouchItemBind>();
             var curPosInfoList = new List<PosStateInfo>();
 
-            var poList = _posStateDic[posHangNumList[i]];
+            var posList = _posStateDic[posHangNumList[i]];
 
-            for (int j = 0; j < poList.Count; j++)
+            for (int j = 0; j < posList.Count; j++)
             {
-                var curPosState = poList[j];
+                var curPosState = posList[j];
                 var isSpace = getItem(curPosState.hangNum, curPosState.lieNum) == null; //如果是空位则开启等待
                 if (isSpace)
                 {
@@ -324,19 +324,19 @@ public class EliminateCore
                     var obj = createTouchItem(nextInfo, itemSubWidth, maxVal);
                     obj.txt_test.color = Color.red;
                     _objList.Add(obj);
-                    posList.Add(obj);
+                    newItemList.Add(obj);
 
                     curPosInfoList.Add(nextPosInfo);
                     toDelay += NumberConst.DROP_INTERVAL;
                 }
             }
 
-            posList.Reverse();
+            newItemList.Reverse();
             curPosInfoList.Reverse();
             float dropDelay = 0;
-            for (int j = 0; j < posList.Count; j++)
+            for (int j = 0; j < newItemList.Count; j++)
             {
-                posList[j].dropPos(curPosInfoList[j].pos, NumberConst.DROP_ITEM_TIME, dropDelay);
+                newItemList[j].dropPos(curPosInfoList[j].pos, NumberConst.DROP_ITEM_TIME, dropDelay);
                 dropDelay += NumberConst.DROP_INTERVAL;
             }
 
