@@ -3,7 +3,6 @@ using System.Collections;
 using UnityEngine.UI;
 using DG.Tweening;
 using Assets.Scripts;
-using Assets.Scripts.Infos;
 using System.Collections.Generic;
 
 public class Main : MonoBehaviour
